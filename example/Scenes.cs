@@ -80,7 +80,7 @@ static class Scenes
 		GameObject hud = Make("HUD");
 		manager.ScoreText = Make("Score", hud).AddComponent<Text>();
 		manager.FgHealthBar = Make("HealthBar", hud).AddComponent<Image>();
-		manager.ObjectivePopUp = Make("ObjectivePopUp", hud);
+		manager.ObjectivePopUp = Make("ObjectivePopUp", hud, active: false);
 		manager.ObjectiveText = Make("ObjectiveText", manager.ObjectivePopUp).AddComponent<Text>();
 		GameObject button = Make("TransformBtn", hud);
 		button.AddComponent<Image>();
