@@ -271,7 +271,7 @@ public class Manger : MonoBehaviour
 		{
 			FgHealthBar.GetComponent<Image>().color = Color.red;
 		}
-		if(playerHealth < 0.4f && playerHealth > 0.2f)
+		if(playerHealth < 0.4f && playerHealth >= 0.2f)
 		{
 			FgHealthBar.GetComponent<Image>().color = Color.yellow;
 		}
