@@ -157,9 +157,9 @@ public class Manger : MonoBehaviour
 
 		yield return new WaitForSeconds(1);
 
-		GameObject.Find("Camera").GetComponent<SmoothFollow>().target = CameraSetting[1].gameObject.transform;
+		GameObject.Find("Camera").GetComponent<SmoothFollow>().target = CameraSetting[1].transform;
 
-		Robot.gameObject.SetActive(false);
+		Robot.SetActive(false);
 
 		Switching = true;
 
@@ -167,7 +167,7 @@ public class Manger : MonoBehaviour
 
 		Shutter.SetActive(false);
 
-		Car.gameObject.SetActive(true);
+		Car.SetActive(true);
 
 		CarCanvas.SetActive(true);
 
@@ -205,14 +205,14 @@ public class Manger : MonoBehaviour
 
 		Robot.transform.rotation = Car.transform.rotation;
 
-		GameObject.Find("Camera").GetComponent<SmoothFollow>().target = CameraSetting[0].gameObject.transform;
+		GameObject.Find("Camera").GetComponent<SmoothFollow>().target = CameraSetting[0].transform;
 
 		//MAKE robo
 		yield return new WaitForSeconds(0.5f);
 
-		Robot.gameObject.SetActive(true);
+		Robot.SetActive(true);
 
-		Car.gameObject.SetActive(false);
+		Car.SetActive(false);
 
 		Switching = false;
 
@@ -269,15 +269,15 @@ public class Manger : MonoBehaviour
 		// Below 0.2 is red, between 0.2 and 0.4 yellow, 0.4 and up green.
 		if(playerHealth < 0.2f)
 		{
-			FgHealthBar.GetComponent<Image>().color = Color.red;
+			FgHealthBar.color = Color.red;
 		}
 		if(playerHealth < 0.4f && playerHealth >= 0.2f)
 		{
-			FgHealthBar.GetComponent<Image>().color = Color.yellow;
+			FgHealthBar.color = Color.yellow;
 		}
 		else if(playerHealth >= 0.4f)
 		{
-			FgHealthBar.GetComponent<Image>().color = Color.green;
+			FgHealthBar.color = Color.green;
 		}
 	}
 
