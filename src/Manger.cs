@@ -110,8 +110,8 @@ public class Manger : MonoBehaviour
 			// Mapfollow is re-parented to the body that ends up active, with its local pose zeroed
 			// so it sits at that body's origin.
 			Mapfollow.transform.parent = Robot.transform;
-			Mapfollow.transform.localPosition = new Vector3(0f,0f,0f);
-			Mapfollow.transform.localEulerAngles = new Vector3(0f,0f,0f);
+			Mapfollow.transform.localPosition = Vector3.zero;
+			Mapfollow.transform.localEulerAngles = Vector3.zero;
 			StartCoroutine(CarAnimPlayNDisappear());
 			//switch to robot and play vfx and  set false of canvas 2 and true to canva 1
 		}
@@ -119,8 +119,8 @@ public class Manger : MonoBehaviour
 		else if(Switching == false && GameObject.Find("Robot").GetComponent<Player>().isAlive==true)
 		{
 			Mapfollow.transform.parent = Car.transform;
-			Mapfollow.transform.localPosition = new Vector3(0f,0f,0f);
-			Mapfollow.transform.localEulerAngles = new Vector3(0f,0f,0f);
+			Mapfollow.transform.localPosition = Vector3.zero;
+			Mapfollow.transform.localEulerAngles = Vector3.zero;
 			StartCoroutine(RoboAnimPlayNDisappear());
 			//switch to car and play vfx and set flase for canvas 1 and true to canvas 2
 		}

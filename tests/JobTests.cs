@@ -233,7 +233,7 @@ public class JobTests
 		NavMeshAgent agent = Find(enemy).GetComponent<NavMeshAgent>();
 		Vector3[] points = { Find(point + "1").transform.position, Find(point + "2").transform.position };
 		Assert.Contains(agent.destination, points);
-		agent.destination = new Vector3(0f, 0f, 0f);
+		agent.destination = Vector3.zero;
 		Run("enter " + enemy + " " + tag);
 		Assert.Contains(agent.destination, points);
 	}
